@@ -36,7 +36,8 @@ public sealed class ConvertTime
 
     DateTime time_n = origin + new TimeSpan((long)time_t * 10000000L);
     System.Globalization.DaylightTime dl = TimeZone.CurrentTimeZone.GetDaylightChanges(time_n.Year);
-    time_n = time_n + dl.Delta;
+    if (System.TimeZone.CurrentTimeZone.IsDaylightSavingTime(time_n))
+      time_n = time_n + dl.Delta;
     result = Convert.ToString(time_n);
     return result;
 
