@@ -32,8 +32,7 @@ public class ToolTests
   {
     string cipher = ToolsForm.Encrypt("呼叫中心", "12345678");
     Assert.Equal("呼叫中心", ToolsForm.Decrypt(cipher, "12345678"));
-    Assert.NotEqual("呼叫中心", ToolsForm.Decrypt(cipher, "87654321"));
-    ArgumentOutOfRangeException error = Assert.Throws<ArgumentOutOfRangeException>(() => "1234".Substring(0, 8));
-    Assert.Equal(error.Message, ToolsForm.Encrypt("呼叫中心", "1234"));
+    Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => ToolsForm.Decrypt(cipher, "87654321"));
+    Assert.Throws<ArgumentOutOfRangeException>(() => ToolsForm.Encrypt("呼叫中心", "1234"));
   }
 }

@@ -258,9 +258,9 @@ namespace PBX
         cs.FlushFinalBlock();
         return Convert.ToBase64String(ms.ToArray());
       }
-      catch (System.Exception error)
+      catch (System.Exception)
       {
-        return error.Message;
+        throw;
       }
     }
     /// <summary>
@@ -287,9 +287,9 @@ namespace PBX
         Encoding encoding = Encoding.UTF8;
         return encoding.GetString(ms.ToArray());
       }
-      catch (System.Exception error)
+      catch (System.Exception)
       {
-        return error.Message;
+        throw;
       }
     }
   }
