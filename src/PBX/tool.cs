@@ -50,6 +50,7 @@ namespace PBX
        }
      }
 
+     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
      static void writeIn(object state)
      {
        if (_closed) return;
@@ -96,6 +97,7 @@ namespace PBX
 
      public static void close()
      {
+       writeIn(null);
        _closed = true;
        try
        {
