@@ -186,7 +186,7 @@ namespace PBX
       }
       int[] TempArray = new int[count];
 
-      int IndexSeed = maxValue;
+      int IndexSeed = maxValue - minValue;
       Random random = new Random();
       for (int i = 0; i < count; i++)
       {
