@@ -15,7 +15,7 @@ namespace PBX
      class LogInfo
      {
        public string title { get; set; }
-       public string contont { get; set; }
+       public string content { get; set; }
        public DateTime time { get; set; }
      }
      static StreamWriter _writer;
@@ -68,7 +68,7 @@ namespace PBX
            try
            {
              Writer.Write(x.title);
-             Writer.WriteLine(x.time.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + x.contont);
+             Writer.WriteLine(x.time.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + x.content);
              Writer.Flush();
            }
            catch (Exception)
@@ -84,14 +84,14 @@ namespace PBX
      {
        lock (_logs)
        {
-         _logs.Add(new LogInfo { time = DateTime.Now, title = title, contont = info });
+         _logs.Add(new LogInfo { time = DateTime.Now, title = title, content = info });
        }
      }
      public static void writeLogo(int ch, string title, string info)
      {
        lock (_logs)
        {
-         _logs.Add(new LogInfo { time = DateTime.Now, title = "通道号：" + ch.ToString() + "--" + title, contont = info });
+         _logs.Add(new LogInfo { time = DateTime.Now, title = "通道号：" + ch.ToString() + "--" + title, content = info });
        }
      }
 
