@@ -11,7 +11,7 @@ public sealed class ConvertTime
   //将unix时间戳转为DateTime:
   public static DateTime ToDateTime(uint time_t)
   {
-    DateTime time_n = origin + new TimeSpan((long)time_t * 10000000L);
+    DateTime time_n = origin + new TimeSpan(time_t * TimeSpan.TicksPerSecond);
     if (System.TimeZone.CurrentTimeZone.IsDaylightSavingTime(time_n))
     {
       System.Globalization.DaylightTime dl = TimeZone.CurrentTimeZone.GetDaylightChanges(time_n.Year);
@@ -34,7 +34,7 @@ public sealed class ConvertTime
       return result;
     }
 
-    DateTime time_n = origin + new TimeSpan((long)time_t * 10000000L);
+    DateTime time_n = origin + new TimeSpan(time_t * TimeSpan.TicksPerSecond);
     System.Globalization.DaylightTime dl = TimeZone.CurrentTimeZone.GetDaylightChanges(time_n.Year);
     if (System.TimeZone.CurrentTimeZone.IsDaylightSavingTime(time_n))
       time_n = time_n + dl.Delta;
@@ -57,7 +57,7 @@ public sealed class ConvertTime
       time_o = time_o - dl.Delta;
     }
     long lTime = (time_o.Ticks - origin.Ticks);
-    return (int)(lTime / 10000000);
+    return (int)(lTime / TimeSpan.TicksPerSecond);
 
   }
 
