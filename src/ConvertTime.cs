@@ -27,19 +27,16 @@ public sealed class ConvertTime
   /// <returns></returns>
   public static string ToTimeString(uint time_t)
   {
-    string result = "";
     if (time_t == 0)
     {
-      result = "";
-      return result;
+      return "";
     }
 
     DateTime time_n = origin + new TimeSpan(time_t * TimeSpan.TicksPerSecond);
     System.Globalization.DaylightTime dl = TimeZone.CurrentTimeZone.GetDaylightChanges(time_n.Year);
     if (System.TimeZone.CurrentTimeZone.IsDaylightSavingTime(time_n))
       time_n = time_n + dl.Delta;
-    result = Convert.ToString(time_n);
-    return result;
+    return Convert.ToString(time_n);
 
   }
 
@@ -70,7 +67,7 @@ public sealed class ConvertTime
   {
     try
     {
-      DateTime t = Convert.ToDateTime(time);
+      Convert.ToDateTime(time);
       return true;
     }
     catch

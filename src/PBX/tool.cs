@@ -286,8 +286,7 @@ namespace PBX
         CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(byKey, IV), CryptoStreamMode.Write);
         cs.Write(inputByteArray, 0, inputByteArray.Length);
         cs.FlushFinalBlock();
-        Encoding encoding = Encoding.UTF8;
-        return encoding.GetString(ms.ToArray());
+        return Encoding.UTF8.GetString(ms.ToArray());
       }
       catch (System.Exception)
       {
