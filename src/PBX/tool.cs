@@ -186,11 +186,11 @@ namespace PBX
       }
       int[] TempArray = new int[count];
 
-      int IndexSeed = maxValue - minValue;
+      int IndexCount = maxValue - minValue;
       Random random = new Random();
       for (int i = 0; i < count; i++)
       {
-        int index = random.Next(0, IndexSeed);
+        int index = random.Next(0, IndexCount);
         TempArray[i] = nums[index];
         RandomNumber += TempArray[i].ToString();
       }
